@@ -54,6 +54,17 @@ namespace nsSkypeConnector
         public event Connector_AttachStatusEventHandler Connector_AttachStatus;
 
         /// <summary>
+        /// Creates the connection to Skype and listens to its attachment, connection and call events.
+        /// </summary>
+        public ConnectorClass()
+        {
+            o_Skype = new Skype();
+            o_Skype.AttachmentStatus += AttachmentStatusChange;
+            o_Skype.ConnectionStatus += ConnectionStatusChange;
+            o_Skype.CallStatus += CallStatusChange;
+        }
+
+        /// <summary>
         /// Called when Skype has changes the attachment status
         /// </summary>
         /// <param name="status">The TAttachmentStatus of the new state.</param>
@@ -156,8 +167,14 @@ namespace nsSkypeConnector
             Connector_CallStatus(call);
         }
 
+        /// <summary>
+        /// Stops listening to Skype's events.
+        /// </summary>
         public virtual void Dispose()
         {
+            o_Skype.AttachmentStatus -= AttachmentStatusChange;
+            o_Skype.ConnectionStatus -= ConnectionStatusChange;
+            o_Skype.CallStatus -= CallStatusChange;
         }
 
     }
