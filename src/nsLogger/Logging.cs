@@ -4,10 +4,6 @@ using System.Windows.Forms;
 
 namespace nsLogger
 {
-    using System;
-    using System.IO;
-    using System.Windows.Forms;
-
     public class Logging
     {
 
